@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of action, reported by IPlanetAction.WhatActionType.
+/// </summary>
+public enum ActionType {
+    Repeatable,
+    Unique,
+    Ending,
+}
