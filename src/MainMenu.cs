@@ -22,6 +22,7 @@ public class MainMenu : MonoBehaviour
     private void Start()
     {
         _audioSource = GetComponent<AudioSource>();
+        AudioManager.audioManager.PlayMusic();
     }
     
     public void StartGame()
