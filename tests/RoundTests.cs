@@ -18,7 +18,7 @@ public class RoundTests
         var canvas = game.canvasManager;
         Assert.Equal("0 A.B.", canvas.roundDisplay.text);
 
-        while (game.status != GameStatus.Choice) Commands.Run("");
+        for (int i = 0; i < 10 && game.status != GameStatus.Choice; i++) Commands.Run("");
         var choices = Play.Choices(game.actionManager);
         Assert.Equal(3, choices.Distinct().Count());
         Assert.Contains(canvas.textDisplay.GetComponentInChildren<Text>().text, canvas.choosingMessages);
@@ -97,8 +97,11 @@ public class RoundTests
 
         stars.OnPicked();
         stars.OnPicked();
+        var farm = new[] { new PoolVariable { name = "Farm the plains", variable = Play.Entry<Transform>(Scenes.ActionTable, "Farm the plains").gameObject, chance = 1 } };
+        actions.AddActions(ref farm);
 
         Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Build a telescope");
+        Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Farm the plains");
         Assert.Equal(eventCount + 2, actions.possibleEvents.poolVariables.Count);
         Assert.Equal(16, Scenes.ActionTable.poolVariables.Count);
         Assert.Equal(6, Scenes.EventTable.poolVariables.Count);
@@ -251,7 +254,7 @@ public class RoundTests
     public void TheEndingShowsAfterItsTextsAndContinuingOffersNoEndingAgain()
     {
         var game = Play.Game();
-        while (game.status != GameStatus.Choice) Commands.Run("");
+        for (int i = 0; i < 10 && game.status != GameStatus.Choice; i++) Commands.Run("");
         game.roundNumber = 3;
         var leave = Play.Entry<IPlanetAction>(Scenes.ActionTable, "Leave the planet");
         game.actionManager.choiceButtons[0].GetComponent<ChoiceButton>().AssociateAction(leave);
