@@ -141,8 +141,6 @@ namespace UnityEngine
         public Quaternion rotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
-        public int childCount => children.Count;
-
         public Transform GetChild(int index) => children[index];
 
         public Transform FindChild(string childName) => children.Find(c => c.gameObject.name == childName);
