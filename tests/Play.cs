@@ -34,6 +34,10 @@ public static class Play
     public static T Entry<T>(PoolTable table, string name) =>
         table.poolVariables.Single(v => v.name == name).variable.GetComponent<T>();
 
+    /// <summary>The last sound effect that AudioManager played.</summary>
+    public static AudioClip LastEffect() =>
+        AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last();
+
     public static string[] Choices(ActionManager actions) =>
         actions.choiceButtons.Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text).ToArray();
 }

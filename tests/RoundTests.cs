@@ -137,7 +137,7 @@ public class RoundTests
 
         var prop = game.planetObject.transform.GetChild(3).FindChild("Event 2").GetComponent<SpriteRenderer>();
         Assert.Equal(festival.visualCue, prop.sprite);
-        Assert.Equal(festival.soundCue, AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last());
+        Assert.Equal(festival.soundCue, Play.LastEffect());
         Assert.Equal(6, game.happiness);
         Assert.Equal("6", canvas.happinessDisplay.text);
         Assert.Equal(new[] { festival.eventDescription, festival.defaultOutcome[0] }, canvas.messageStack.Skip(queued));
@@ -177,7 +177,7 @@ public class RoundTests
         ((IPlanetEvent)flood).OnPicked();
         Assert.Equal(wealth - 1, game.wealth);
         Assert.Equal(flood.conditionalOutcome[0], canvas.messageStack.Last());
-        Assert.Equal(flood.conditionalSoundCue, AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last());
+        Assert.Equal(flood.conditionalSoundCue, Play.LastEffect());
     }
 
     [Fact]
@@ -223,7 +223,7 @@ public class RoundTests
         Action("Plant a world forest").OnChoice();
         var hat = game.planetObject.transform.GetChild(4).FindChild("Hat").GetComponent<SpriteRenderer>();
         Assert.Equal(forest.visualCue, hat.sprite);
-        Assert.Equal(forest.soundCue, AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last());
+        Assert.Equal(forest.soundCue, Play.LastEffect());
 
         int happiness = game.happiness;
         Action("Give the planet a face").OnChoice();

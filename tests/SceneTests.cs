@@ -152,7 +152,7 @@ public class SceneTests
         Host.Frames(25);
         Assert.True(camera.flashAnimation.activeSelf);
         Assert.Equal("Camera Flash", camera.flashAnimation.GetComponent<Animator>().LastPlayed);
-        Assert.Equal(camera.cameraClip, AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last());
+        Assert.Equal(camera.cameraClip, Play.LastEffect());
         Assert.True(camera.waterMark.activeSelf);
 
         Host.Frames(25);
