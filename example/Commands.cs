@@ -28,7 +28,11 @@ public static class Commands
     {
         command = command.Trim().ToLowerInvariant();
         if (command == "help") return Help;
-        bool known = Host.Scene == 0 ? Title(Scenes.Menu, command) : Game(GameManager.gameManager, command);
+        // Both scenes have the audio toggles.
+        if (command == "music") AudioManager.audioManager.ChangeMusic();
+        if (command == "sound") AudioManager.audioManager.ChangeSFX();
+        bool known = command == "music" || command == "sound"
+            || (Host.Scene == 0 ? Title(Scenes.Menu, command) : Game(GameManager.gameManager, command));
         return known ? Settle() : "Unknown command: " + command + " (help lists them)";
     }
 
@@ -41,8 +45,6 @@ public static class Commands
             case "back": menu.CloseCredits(); break;
             case "dialog": menu.OpenDialog(Scenes.Dialog); break;
             case "close": menu.CloseDialog(Scenes.Dialog); break;
-            case "music": AudioManager.audioManager.ChangeMusic(); break;
-            case "sound": AudioManager.audioManager.ChangeSFX(); break;
             case "link 1": menu.OpenZalvonorTwitter(); break;
             case "link 2": menu.OpenValladorTwitter(); break;
             case "link 3": menu.OpenWelnedexTwitter(); break;
@@ -82,8 +84,6 @@ public static class Commands
             case "continue" when canvas.endingCanvas.activeSelf: canvas.endingCanvas.GetComponent<EndingManager>().ContinueGame(); break;
             case "wealth": canvas.DisplayStatName("Wealth"); break;
             case "happiness": canvas.DisplayStatName("Happiness"); break;
-            case "music": AudioManager.audioManager.ChangeMusic(); break;
-            case "sound": AudioManager.audioManager.ChangeSFX(); break;
             default: return false;
         }
         return true;
