@@ -61,7 +61,8 @@ public static class Commands
         var pause = canvas.pauseMenu.GetComponent<PauseMenu>();
         bool paused = canvas.pauseMenu.activeSelf;
         int choice = command.Length == 1 ? command[0] - '1' : -1;
-        if (choice >= 0 && choice < game.actionManager.choiceButtons.Count && game.status == GameStatus.Choice)
+        if (choice >= 0 && choice < game.actionManager.choiceButtons.Count && game.status == GameStatus.Choice
+            && game.actionManager.choiceButtons[choice].activeSelf)
         {
             game.actionManager.choiceButtons[choice].GetComponent<ChoiceButton>().PickedChoice();
             return true;
@@ -141,7 +142,8 @@ public static class Commands
             if (game.status == GameStatus.Choice)
             {
                 for (int i = 0; i < game.actionManager.choiceButtons.Count; i++)
-                    screen.AppendLine($"  {i + 1}. {game.actionManager.choiceButtons[i].GetComponentInChildren<Text>().text}");
+                    if (game.actionManager.choiceButtons[i].activeSelf)
+                        screen.AppendLine($"  {i + 1}. {game.actionManager.choiceButtons[i].GetComponentInChildren<Text>().text}");
             }
             if (canvas.logMenu.activeSelf) screen.AppendLine("[Log]\n" + canvas.logText.text);
             if (canvas.pauseMenu.activeSelf) screen.AppendLine("[Paused] resume, dialog, restart, title, quit");

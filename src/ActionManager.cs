@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -64,10 +65,14 @@ public class ActionManager : MonoBehaviour
 
         _choiceAnimator.SetTrigger("PresentChoices");
         
-        // If fewer qualifying actions exist than there are buttons, this loop never ends.
-        while (numberOfPicks < numberOfChoices)
+        // Once every distinct entry has been drawn, every qualifying action has been offered, so
+        // fewer qualifying actions than buttons end the draws too.
+        var drawnEntries = new HashSet<GameObject>();
+        int distinctEntries = rollableActions.poolVariables.Select(v => v.variable).Distinct().Count();
+        while (numberOfPicks < numberOfChoices && drawnEntries.Count < distinctEntries)
         {
             var tempVariable = Pool.Fetch(rollableActions);
+            drawnEntries.Add(tempVariable);
             var tempObject = tempVariable.GetComponent<IPlanetAction>();
 
             if (tempObject != null && tempObject.CheckRequirments() && !presented.Contains(tempObject))
@@ -93,6 +98,12 @@ public class ActionManager : MonoBehaviour
             }
         }
 
+        // Buttons left without an action this round are hidden, so no stale choice stays on them.
+        for (int i = 0; i < choiceButtons.Count; i++)
+        {
+            choiceButtons[i].SetActive(i < numberOfPicks);
+        }
+
         GameManager.gameManager.status = GameStatus.Choice;
         GameManager.gameManager.canvasManager.RandomWaitingMessage();
     }
@@ -112,10 +123,12 @@ public class ActionManager : MonoBehaviour
     // Same with events
     public void AddEvents(ref PoolVariable[] newEvents)
     {
-        // There is no duplicate check here, so the same event unlocked twice is added twice.
         foreach (PoolVariable a in newEvents)
         {
-            possibleEvents.AddVariable(a);
+            if (!possibleEvents.Contains(a))
+            {
+                possibleEvents.AddVariable(a);
+            }
         }
     }
 

@@ -55,7 +55,7 @@ public class CameraScreenshot : MonoBehaviour
         pauseButton.alpha = 0;
         // Seconds resolution, so two shots within the same second produce the same name.
         string screenshotName = "Screenshot " + System.DateTime.Now.ToString("yyyy-MM-dd HH-mm-ss");
-        screenshotName += ".jpg";
+        screenshotName += ".png";
         warningText.text = "Screenshot was saved to the Gallery";
         // The capture happens at the end of the frame, which is why the UI is hidden beforehand
         // and the wait follows.

@@ -39,5 +39,5 @@ public static class Play
         AudioManager.audioManager.transform.GetChild(0).GetComponent<AudioSource>().PlayedOneShots.Last();
 
     public static string[] Choices(ActionManager actions) =>
-        actions.choiceButtons.Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text).ToArray();
+        actions.choiceButtons.Where(b => b.activeSelf).Select(b => b.GetComponentInChildren<UnityEngine.UI.Text>().text).ToArray();
 }

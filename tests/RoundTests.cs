@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -89,7 +90,7 @@ public class RoundTests
     }
 
     [Fact]
-    public void UnlockedActionsAreAddedOnceWhileEventsAreAddedEachTime()
+    public void UnlockedActionsAndEventsAreAddedOnce()
     {
         var actions = Play.Game().actionManager;
         int eventCount = actions.possibleEvents.poolVariables.Count;
@@ -102,7 +103,7 @@ public class RoundTests
 
         Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Build a telescope");
         Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Farm the plains");
-        Assert.Equal(eventCount + 2, actions.possibleEvents.poolVariables.Count);
+        Assert.Equal(eventCount + 1, actions.possibleEvents.poolVariables.Count);
         Assert.Equal(16, Scenes.ActionTable.poolVariables.Count);
         Assert.Equal(6, Scenes.EventTable.poolVariables.Count);
     }
@@ -276,5 +277,10 @@ public class RoundTests
             game.actionManager.RollNewActions();
             Assert.DoesNotContain("Leave the planet", Play.Choices(game.actionManager));
         }
+
+        string[] left = { "Leave the planet", "Farm the plains", "Hold a great feast" };
+        game.actionManager.rollableActions.poolVariables.RemoveAll(v => !left.Contains(v.name));
+        Assert.True(Task.Run(game.actionManager.RollNewActions).Wait(5000));
+        Assert.Equal(left.Skip(1).OrderBy(d => d), Play.Choices(game.actionManager).OrderBy(d => d));
     }
 }

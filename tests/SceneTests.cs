@@ -141,13 +141,13 @@ public class SceneTests
     {
         var game = Play.Game();
         var camera = Scenes.Camera;
-        foreach (var old in Directory.GetFiles(".", "Screenshot *.jpg")) File.Delete(old);
+        foreach (var old in Directory.GetFiles(".", "Screenshot *.png")) File.Delete(old);
 
         camera.TakeScreenshot();
         Assert.True(camera.waterMark.activeSelf && game.isPaused);
         Assert.Equal(0, camera.normalCanvas.alpha);
         Host.Frame();
-        Assert.Single(Directory.GetFiles(".", "Screenshot *.jpg"));
+        Assert.Single(Directory.GetFiles(".", "Screenshot *.png"));
 
         Host.Frames(25);
         Assert.True(camera.flashAnimation.activeSelf);

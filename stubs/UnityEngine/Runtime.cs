@@ -31,7 +31,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
 
-        public static float fixedUnscaledDeltaTime => Host.FrameTime;
+        public static float unscaledDeltaTime => Host.FrameTime;
     }
 
     public static class Input
