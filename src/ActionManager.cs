@@ -65,14 +65,13 @@ public class ActionManager : MonoBehaviour
 
         _choiceAnimator.SetTrigger("PresentChoices");
         
-        // Once every distinct entry has been drawn, every qualifying action has been offered, so
-        // fewer qualifying actions than buttons end the draws too.
-        var drawnEntries = new HashSet<GameObject>();
-        int distinctEntries = rollableActions.poolVariables.Select(v => v.variable).Distinct().Count();
-        while (numberOfPicks < numberOfChoices && drawnEntries.Count < distinctEntries)
+        // Once every entry has been drawn, every qualifying action has been offered, so fewer
+        // qualifying actions than buttons end the draws too.
+        var undrawnEntries = new HashSet<GameObject>(rollableActions.poolVariables.Select(v => v.variable));
+        while (numberOfPicks < numberOfChoices && undrawnEntries.Count > 0)
         {
             var tempVariable = Pool.Fetch(rollableActions);
-            drawnEntries.Add(tempVariable);
+            undrawnEntries.Remove(tempVariable);
             var tempObject = tempVariable.GetComponent<IPlanetAction>();
 
             if (tempObject != null && tempObject.CheckRequirments() && !presented.Contains(tempObject))
