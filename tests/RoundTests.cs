@@ -93,7 +93,6 @@ public class RoundTests
     public void UnlockedActionsAndEventsAreAddedOnce()
     {
         var actions = Play.Game().actionManager;
-        int eventCount = actions.possibleEvents.poolVariables.Count;
         var stars = Play.Entry<IPlanetEvent>(Scenes.EventTable, "Scholars map the stars.");
 
         stars.OnPicked();
@@ -103,7 +102,7 @@ public class RoundTests
 
         Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Build a telescope");
         Assert.Single(actions.rollableActions.poolVariables, v => v.name == "Farm the plains");
-        Assert.Equal(eventCount + 1, actions.possibleEvents.poolVariables.Count);
+        Assert.Single(actions.possibleEvents.poolVariables, v => v.name == "Visitors arrive from the stars.");
         Assert.Equal(16, Scenes.ActionTable.poolVariables.Count);
         Assert.Equal(6, Scenes.EventTable.poolVariables.Count);
     }
