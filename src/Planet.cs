@@ -82,8 +82,7 @@ public class Planet : MonoBehaviour {
 	private void GeneratePlanet() {
 		//Planet's base color generation
 		float hue = Random.Range(0, 360);
-		Color color = new Color();
-		color = Color.HSVToRGB(hue / 360f, 0.76f, 1f);
+		Color color = Color.HSVToRGB(hue / 360f, 0.76f, 1f);
 		planetBase.GetComponent<SpriteRenderer>().color = color;
 
 		//Planet's land sprite generation
