@@ -16,8 +16,7 @@ public class PropMovement : MonoBehaviour {
 
 /*----------------UPDATE METHODS----------------*/
 	private void Update() {
-		Vector2 movingObject = new Vector2(_direction.x,_direction.y);
-		transform.Translate(movingObject * Time.unscaledDeltaTime * _speed);
+		transform.Translate(_direction * Time.unscaledDeltaTime * _speed);
 
 		// Bounds lie just outside the spawn points (±23, ±11.5), so props are not destroyed as
 		// they appear.
