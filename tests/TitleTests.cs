@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The title's jobs, through the commands that the start reads.
+/// The title screen, through the commands that the start reads.
 /// </summary>
 public class TitleTests
 {
